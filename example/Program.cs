@@ -16,7 +16,7 @@ public static class Program
 			Play(line);
 	}
 
-	// Prefabs are made before a level loads, so they stay out of every level.
+	// Prefabs come before any level, so they stay out of every level.
 	public static void Setup()
 	{
 		chickens = new();

@@ -38,7 +38,7 @@ public class GameTests
 	public void JoinStartAndTurn()
 	{
 		Assert.DoesNotContain("Game", Play("", "1 Action1", "1 Menu"));
-		// Action1 without a direction locks nothing in, so the turn waits for player 1.
+		// Player 1's first Action1 has no direction to lock in.
 		Assert.Contains("(4, 0, 0) Color { r = 0, g = 0, b = 1 }", Play("2 Action1", "3 Action1", "3 Menu", "1 Action1", "2 DPadLeft", "2 Action1", "3 DPadUp", "3 Action1"));
 		string game = Play("1 DPadRight", "1 Action1");
 		foreach(var cell in new[] { "1 (1, 0, 0)", "1 (3, 0, 0)", "1 (0, 0, 5)", "Trail (0, 0, 0)" })
