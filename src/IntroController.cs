@@ -106,7 +106,7 @@ public class IntroController : MonoBehaviour
 			if(forwardVelocity.magnitude > 0.05f)
 			{
 				forwardVelocity.Normalize();
-				token.GetComponent<PlayerToken>().graphicsRoot.rotation = Quaternion.LookRotation(forwardVelocity);
+				token.graphicsRoot.rotation = Quaternion.LookRotation(forwardVelocity);
 			}
 			yield return new WaitForFixedUpdate();
 		}
